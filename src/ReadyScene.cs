@@ -1,11 +1,17 @@
 using UnityEngine;
 using PelbeLor;
+using PelbeLor.Library.Unity;
 
 
 public class ReadyScene : MonoBehaviour {
     // Use this for initialization
     void Start() {
-
+        TouchUtility.SetCallback("BtStart", OnBtStartCallback);
+        TouchUtility.SetCallback("BtLeader", OnBtLeaderCallback);
+        TouchUtility.SetCallback("BtAchivement", OnBtAchivementCallback);
+        TouchUtility.SetCallback("BtMore", OnBtMoreCallback);
+        TouchUtility.SetCallback("BtNoAds", OnBtNoAdsCallback);
+        TouchUtility.SetCallback("BtShop", OnBtShopCallback);
     }
 
     // Update is called once per frame

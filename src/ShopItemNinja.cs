@@ -114,6 +114,9 @@ public class ShopItemNinja : MonoBehaviour {
                     m_tapHere.SetActive(true);
                 }
             }
+            else if (null != m_tapHere) {
+                m_tapHere.SetActive(false);
+            }
         }
 
         // Makes the button show the new default colour straight away.

@@ -10,10 +10,10 @@ public class ShopUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Closing the shop quits the whole application.
+	/// Closing the shop hands back to the game scene, which hides it and shows start.
 	/// </summary>
 	public void OnButtonCloseClicked(GameObject go)
 	{
-		Application.Quit();
+		FindObjectOfType<GameScene>().onShopClosed();
 	}
 }

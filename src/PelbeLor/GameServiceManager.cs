@@ -45,6 +45,7 @@ namespace PelbeLor {
         }
 
         public void OnAndroidPlayerConnected(CEvent e) {
+            m_isConnected = true;
             // On the first connection ever, stored best score, best floor and coins are sent,
             // provided at least one game was played.
             if (false == PlayerPrefs.HasKey(m_kGooglePlayLoginSuccessKey)) {
@@ -62,7 +63,6 @@ namespace PelbeLor {
                 }
             }
             
-            m_isConnected = true;
 
         }
 

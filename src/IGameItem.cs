@@ -1,0 +1,6 @@
+/// <summary>
+/// What the scene's collectable items are; GameItemObjectBase implements it.
+/// </summary>
+public interface IGameItem
+{
+}

@@ -1,0 +1,4 @@
+// Ninja.cs imports this namespace; nothing of it is used yet.
+namespace PelbeLor.Library.Algorithm
+{
+}

@@ -1,0 +1,4 @@
+namespace PelbeLor.Library.Unity
+{
+	public delegate void VoidCallback();
+}
