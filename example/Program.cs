@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using UnityEngine;
@@ -25,7 +24,7 @@ public static class Program
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine("error: " + e);
+				Console.WriteLine("error: " + e.Message);
 			}
 		}
 	}
@@ -75,8 +74,7 @@ public static class Program
 
 	static void printState(GameObject ninja)
 	{
-		List<string> panels = new List<string>(Array.FindAll(m_panels, name => GameObject.Find(name) != null));
-		Console.WriteLine("panels: " + string.Join(" ", panels));
+		Console.WriteLine("panels: " + string.Join(" ", Array.FindAll(m_panels, name => GameObject.Find(name) != null)));
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 		{
 			Console.WriteLine("label " + label.transform.parent.gameObject.name + "/" + label.gameObject.name + ": " + label.text);
