@@ -28,7 +28,7 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject touchArea(string name, GameObject parent, float x, float y, float width, float height)
+	static GameObject withCollider(string name, GameObject parent, float x, float y, float width, float height)
 	{
 		GameObject go = child(name, parent, x, y);
 		go.AddComponent<Collider2D>().size = new Vector2(width, height);
@@ -64,7 +64,7 @@ public static class Scenes
 		string[] buttons = { "BtStart", "BtMore", "BtLeader", "BtAchivement", "BtNoAds", "BtShop" };
 		for (int i = 0; i < buttons.Length; i++)
 		{
-			touchArea(buttons[i], null, -2.5f + i, -3, 0.8f, 0.8f);
+			withCollider(buttons[i], null, -2.5f + i, -3, 0.8f, 0.8f);
 		}
 
 		int[] coins = { 1, 5, 10 };
@@ -169,16 +169,16 @@ public static class Scenes
 			child(name, ninjaObject).AddComponent<AudioSource>();
 		}
 
-		touchArea("Deadline", null, 0, -6, 6.4f, 0.1f).tag = "Deadline";
-		touchArea("Floor", null, 0, -3.5f, 6.4f, 0.1f).tag = "Floor";
+		withCollider("Deadline", null, 0, -6, 6.4f, 0.1f).tag = "Deadline";
+		withCollider("Floor", null, 0, -3.5f, 6.4f, 0.1f).tag = "Floor";
 
 		GameObject cam = camera("Camera");
 		cam.AddComponent<GameSceneCamera>();
 		child("Mountain", cam, 0, -2);
 		child("Sky", cam);
 		child("Moon", cam, 1.5f, 4);
-		touchArea("BtJump", cam, 0, 0, 6.4f, 11.4f);
-		touchArea("BtPause", cam, 2.8f, 5.3f, 0.8f, 0.8f);
+		withCollider("BtJump", cam, 0, 0, 6.4f, 11.4f);
+		withCollider("BtPause", cam, 2.8f, 5.3f, 0.8f, 0.8f);
 
 		for (int i = 0; i < 3; i++)
 		{
