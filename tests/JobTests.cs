@@ -400,7 +400,6 @@ public class JobTests : GameTest
 		Frames(1);
 		Assert.Contains("purchase of donation not paid", Said());
 		UM_InAppPurchaseManager.PaidProducts.Add(Scenes.DonationProductId);
-		PurchaseManager.Instance.SetPurchaseCallback(Scenes.DonationProductId, PurchaseManager.Instance.OnDonationPurchase);
 		Run("send PurchaseManager PurchaseDonation");
 		Frames(1);
 		Assert.Contains("Popup: THANK YOU!", Said());

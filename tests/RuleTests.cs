@@ -110,6 +110,12 @@ public class RuleTests : GameTest
 		Scenes.Boot();
 		Assert.Equal(9, UserManager.Instance.Choco);
 		Assert.True(UserManager.Instance.IsHaveNinja(1));
+
+		// A record cut short is not Base64 at all.
+		string saved = PlayerPrefs.GetString("UserProperty");
+		PlayerPrefs.SetString("UserProperty", saved.Substring(0, saved.Length - 3));
+		Scenes.Boot();
+		Assert.Equal(0, UserManager.Instance.Choco);
 	}
 
 	[Fact]

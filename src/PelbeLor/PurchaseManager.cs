@@ -60,6 +60,7 @@ namespace PelbeLor
 		{
 			m_noAdsProductId = noAdsProductId;
 			m_donationProductId = donationProductId;
+			SetPurchaseCallback(donationProductId, OnDonationPurchase);
 		}
 
 		//--------------------------------------

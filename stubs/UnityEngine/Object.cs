@@ -138,8 +138,10 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
+		// As in Unity, an object that is not active in the hierarchy gets no message.
 		public void SendMessage(string methodName, object value)
 		{
+			if (!activeInHierarchy) return;
 			foreach (Component c in m_components.ToArray())
 			{
 				EngineHost.Call(c, methodName, value);

@@ -21,9 +21,19 @@ namespace PelbeLor.Library
 			return Convert.ToBase64String(bytes);
 		}
 
+		/// <summary>
+		/// Gives null for a string that isn't Base64.
+		/// </summary>
 		public static byte[] Base64StringToBytes(string s)
 		{
-			return Convert.FromBase64String(s);
+			try
+			{
+				return Convert.FromBase64String(s);
+			}
+			catch(FormatException)
+			{
+				return null;
+			}
 		}
 	}
 }
