@@ -44,8 +44,9 @@ public static class Program
 			case "key" when words[1] == "escape": EngineHost.Key(KeyCode.Escape); break;
 			case "background": EngineHost.Background(); break;
 			case "send":
-				if (!find(words[1]).activeInHierarchy) throw new ArgumentException(words[1] + " is not active");
-				find(words[1]).SendMessage(words[2], words.Length > 3 ? words[3] : null); break;
+				GameObject target = find(words[1]);
+				if (!target.activeInHierarchy) throw new ArgumentException(words[1] + " is not active");
+				target.SendMessage(words[2], words.Length > 3 ? words[3] : null); break;
 			case "show": find(words[1]).SetActive(true); break;
 			case "touch": EngineHost.Contact(ninja, GameObject.Find(words[1]) ?? throw new ArgumentException("no active " + words[1])); break;
 			case "land": ninja.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0); break;
