@@ -83,11 +83,15 @@ public class RuleTests : GameTest
 	[Fact]
 	public void Interstitial_ShowsFromTheFourthResultAtMostOnceInThreeMinutes()
 	{
+		ToGameScene();
 		DRABEROAdManager ads = DRABEROAdManager.Instance;
 		for (int i = 0; i < 3; i++) ads.ShowAdMobInterstisial();
 		Assert.DoesNotContain("interstitial shown", Said());
 		for (int i = 0; i < 60 && !Said().Contains("interstitial shown"); i++) ads.ShowAdMobInterstisial();
 		Assert.True(PlayerPrefs.GetInt("LastAdmobInterstisialTimeAd") >= Utility.ConvertToUnixTimestamp(DateTime.UtcNow) - 1);
+		// Closing it loads the next one, after the game scene's banner has loaded too.
+		Frames(1);
+		Assert.Contains("interstitial loading", Said());
 		for (int i = 0; i < 60; i++) ads.ShowAdMobInterstisial();
 		Assert.DoesNotContain("interstitial shown", Said());
 

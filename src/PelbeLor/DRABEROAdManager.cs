@@ -93,7 +93,9 @@ namespace PelbeLor
 				LoadAdMobMiddleBanner();
 			}
 
+			// Registered once, whether or not InitAdMob found the controller.
 			GoogleMobileAd.controller.removeEventListener("on_interstitial_ad_closed", LoadAdMobInterstitial);
+			GoogleMobileAd.controller.addEventListener("on_interstitial_ad_closed", LoadAdMobInterstitial);
 		}
 
 		public void ShowAdMobBanner(TextAnchor anchor = TextAnchor.LowerCenter, GADBannerSize bannerSize = GADBannerSize.SMART_BANNER)
