@@ -102,7 +102,7 @@ public class Wall : MonoBehaviour {
 		if(m_walls == null)
 		{
 			// The wall list is cached on first use, so walls created later are not counted.
-			m_walls = GameObject.FindObjectsOfType<Wall> () as Wall[];
+			m_walls = GameObject.FindObjectsOfType<Wall> ();
 		}
 		foreach (Wall w in m_walls) {
 			if( lastWall.y < w.transform.position.y )
