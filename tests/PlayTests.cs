@@ -4,8 +4,8 @@ using PelbeLor.Library;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each job of JOBS.md, run as the example runs it.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each use of the game, run as the example runs it.</summary>
+public class PlayTests : GameTest
 {
 	[Fact]
 	public void Launch_CreatesTheManagersAndConnects()
