@@ -57,7 +57,7 @@ public static class Program
 		for (int i = 0; i < frames && !EngineHost.HasQuit; i++)
 		{
 			EngineHost.Frame();
-			if (frames > 1) Thread.Sleep(1000 / Application.targetFrameRate);
+			if (frames > 1) Thread.Sleep(1000 / 60);
 		}
 	}
 
